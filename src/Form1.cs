@@ -13,7 +13,7 @@ namespace FilesInventory
         {
             InitializeComponent();
 
-            System.ComponentModel.IList tblDirTree = (System.ComponentModel.IList)aInv.a_table1;
+            System.ComponentModel.IListSource tblDirTree = (System.ComponentModel.IListSource)aInv.a_table1;
             bindingSource1 = new BindingSource(tblDirTree, null);
             dataGridViewDir.DataSource = aInv.a_table1;
             dataGridViewCat.DataSource = aInv.a_table2;
@@ -116,7 +116,7 @@ namespace FilesInventory
         private void showDataTable1()
         {
 
-            System.ComponentModel.IList tblDirTree = (System.ComponentModel.IList)aInv.a_table1;
+            System.ComponentModel.IListSource tblDirTree = (System.ComponentModel.IListSource)aInv.a_table1;
             bindingSource1 = new BindingSource(tblDirTree, null);
             dataGridViewDir.DataSource = aInv.a_table1;
         }
@@ -165,7 +165,7 @@ namespace FilesInventory
 
         private void showDataTable2()
         {
-            System.ComponentModel.IList tblDirTree = (System.ComponentModel.IList)aInv.a_table2;
+            System.ComponentModel.IListSource tblDirTree = (System.ComponentModel.IListSource)aInv.a_table2;
             bindingSource1 = new BindingSource(tblDirTree, null);
             dataGridViewCat.DataSource = aInv.a_table2;
         }
