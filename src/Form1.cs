@@ -40,7 +40,6 @@ namespace FilesInventory
                 adir = adir.Replace("\"", "");
                 adir = adir.Replace("\t", "\\");
                 createNewDir(adir);
-                aInv.listDirFiles(adir);
                 showDataTable1();
                 treeSelectView();
                 aInv.a_listDirEntered.Add(txtbxDir.Text);
@@ -103,7 +102,6 @@ namespace FilesInventory
             if (txtbxDir.Text.Length > 0)
             {
                 createNewDir(txtbxDir.Text);
-                aInv.listDirFiles(txtbxDir.Text);
                 showDataTable1();
             }
         }
@@ -118,7 +116,8 @@ namespace FilesInventory
 
             System.ComponentModel.IListSource tblDirTree = (System.ComponentModel.IListSource)aInv.a_table1;
             bindingSource1 = new BindingSource(tblDirTree, null);
-            dataGridViewDir.DataSource = aInv.a_table1;
+            // A new view each time, so the grid shows the table as it is now.
+            dataGridViewDir.DataSource = new DataView(aInv.a_table1);
         }
 
         private void treeSelectView()
@@ -141,11 +140,14 @@ namespace FilesInventory
             if (sdir.Length > 0)
             {
                 aInv.initcatalog(sdir);
+                aInv.a_total_dir = 0;
+                aInv.a_total_file = 0;
                 aInv.listDirFiles(aInv.aDir);
                 aInv.getCatalog();
                 // getCatalog may replace a_table2 with a new object, so the grid must be rebound.
                 showDataTable2();
             }
+            showDataTable1();
         }
 
         /// <summary>

@@ -432,8 +432,8 @@ namespace FilesInventory
         /// <summary>
         /// Recursive scan adding one row per directory: files directly in it, then files in its
         /// whole subtree. Example: a root with 2 files and one subfolder with 3 gives rows (root,
-        /// 2, 5) and (sub, 3, 3), and adds 2 to a_total_dir and 5 to a_total_file. The totals are
-        /// never reset here, so repeated scans keep adding.
+        /// 2, 5) and (sub, 3, 3), and adds 2 to a_total_dir and 5 to a_total_file. The caller
+        /// starts the totals at 0 before each scan.
         /// </summary>
         public void listDirFiles(string startFolder)
         {
@@ -465,9 +465,9 @@ namespace FilesInventory
                     // Roots such as "C:\" already end with a separator, so another one is not
                     // appended.
                     if (startFolder.EndsWith(@"\"))
-                        subPath = startFolder + subDir.ToString();
+                        subPath = startFolder + subDir.Name;
                     else
-                        subPath = startFolder + @"\" + subDir;
+                        subPath = startFolder + @"\" + subDir.Name;
 
                     listDirFiles(subPath);
                 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using FilesInventory;
 using Mono.Data.Sqlite;
@@ -43,6 +45,142 @@ namespace FilesInventory.Tests
                 cmd.CommandText = sql;
                 return cmd.ExecuteScalar();
             }
+        }
+
+        private static T find<T>(Form1 form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        private static ToolStripItem menuItem(Form1 form, string name)
+        {
+            ToolStripMenuItem file = (ToolStripMenuItem)find<MenuStrip>(form, "menuStrip1").Items[0];
+            return file.DropDownItems[name];
+        }
+
+        /// <summary>
+        /// inv holds f1 f2, a/g1, a/b/h1, a/b/h2 and c/k1: 4 folders, 6 files.
+        /// </summary>
+        private string makeTree()
+        {
+            string root = Path.Combine(aWorkDir, "inv");
+            Directory.CreateDirectory(Path.Combine(root, "a", "b"));
+            Directory.CreateDirectory(Path.Combine(root, "c"));
+            foreach (string f in new[] { "f1", "f2", "a/g1", "a/b/h1", "a/b/h2", "c/k1" })
+                File.WriteAllText(Path.Combine(root, f), "");
+            return root;
+        }
+
+        /// <summary>
+        /// The rows of Records as "dir files aggregate", sorted, with the tree's root cut to "inv".
+        /// </summary>
+        private string records(Form1 form)
+        {
+            List<string> rows = new List<string>();
+            foreach (DataGridViewRow row in find<DataGridView>(form, "dataGridViewDir").Rows)
+                if (!row.IsNewRow)
+                    rows.Add((row.Cells[0].Value + " " + row.Cells[1].Value + " " + row.Cells[2].Value).Replace(aWorkDir + "/", ""));
+            rows.Sort(StringComparer.Ordinal);
+            return string.Join(";", rows);
+        }
+
+        private const string aTreeRows = "inv 2 6;inv\\a 1 3;inv\\a\\b 2 2;inv\\c 1 1";
+
+        private Form1 scanTyped(string root)
+        {
+            Form1 form = new Form1();
+            form.Show();
+            find<TextBox>(form, "txtbxDir").Text = root + "\t";
+            return form;
+        }
+
+        [Fact]
+        public void TypedPathScansEachFolderOnce()
+        {
+            using (Form1 form = scanTyped(makeTree()))
+            {
+                Assert.Equal(aTreeRows, records(form));
+            }
+        }
+
+        [Fact]
+        public void NewDirectoryScansChosenFolderOnce()
+        {
+            string root = makeTree();
+            using (Form1 form = new Form1())
+            {
+                form.Show();
+                // Accepts the folder dialog once it is open.
+                Timer accept = new Timer();
+                accept.Interval = 200;
+                accept.Tick += (sender, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                        if ((f != form) && (f.AcceptButton != null))
+                            f.AcceptButton.PerformClick();
+                };
+                accept.Start();
+                System.Reflection.MethodInfo openFolder = typeof(Form1).GetMethod("openFolder", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                FolderBrowserDialog dialog = new FolderBrowserDialog();
+                dialog.SelectedPath = root;
+                openFolder.Invoke(form, new object[] { dialog });
+                accept.Stop();
+                Assert.Equal(root, find<TextBox>(form, "txtbxDir").Text);
+                Assert.Equal(aTreeRows, records(form));
+            }
+        }
+
+        [Fact]
+        public void ViewDirectoryListRescansWithoutDoubling()
+        {
+            string root = makeTree();
+            using (Form1 form = scanTyped(root))
+            {
+                File.WriteAllText(Path.Combine(root, "c", "k2"), "");
+                menuItem(form, "viewStringToolStripMenuItem").PerformClick();
+                Assert.Equal(aTreeRows.Replace("inv 2 6", "inv 2 7").Replace("inv\\c 1 1", "inv\\c 2 2"), records(form));
+            }
+        }
+
+        [Fact]
+        public void ClearEnteredStringEmptiesRecordsAndLoneTabTouchesNoDatabase()
+        {
+            using (Form1 form = scanTyped(makeTree()))
+            {
+                menuItem(form, "clearStringToolStripMenuItem").PerformClick();
+                Assert.Equal("", records(form));
+                Assert.Equal("", find<TextBox>(form, "txtbxDir").Text);
+
+                byte[] db = File.ReadAllBytes("inventory.db");
+                find<TextBox>(form, "txtbxDir").Text = "\t";
+                Assert.Equal(db, File.ReadAllBytes("inventory.db"));
+                Assert.Equal("", records(form));
+            }
+        }
+
+        [Fact]
+        public void AutocompleteSuggestsFolderEnteredBefore()
+        {
+            string root = makeTree();
+            scanTyped(root).Dispose();
+            using (Form1 form = new Form1())
+            {
+                TextBox box = find<TextBox>(form, "txtbxDir");
+                box.Text = root.Substring(0, root.Length - 2);
+                Assert.True(box.AutoCompleteCustomSource.Contains(root));
+            }
+        }
+
+        [Fact]
+        public void ExitRemovesLeftoverScripts()
+        {
+            Form1 form = new Form1();
+            form.Show();
+            File.WriteAllText("_2099_left.sql", "");
+            menuItem(form, "exitToolStripMenuItem").PerformClick();
+            // Takes the quit message that Exit posts, so later tests' dialogs still open.
+            Application.DoEvents();
+            Assert.Empty(Directory.GetFiles(aWorkDir, "_20*.sql"));
         }
 
         [Fact]
