@@ -193,6 +193,7 @@ namespace FilesInventory
             this.clearDatabasePathTableToolStripMenuItem.Name = "clearDatabasePathTableToolStripMenuItem";
             this.clearDatabasePathTableToolStripMenuItem.Size = new System.Drawing.Size(275, 22);
             this.clearDatabasePathTableToolStripMenuItem.Text = "&Clear database path table";
+            this.clearDatabasePathTableToolStripMenuItem.Click += new System.EventHandler(this.clearDatabasePathTableToolStripMenuItem_Click);
             // 
             // Form1
             // 

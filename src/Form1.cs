@@ -143,6 +143,7 @@ namespace FilesInventory
                 aInv.a_total_dir = 0;
                 aInv.a_total_file = 0;
                 aInv.listDirFiles(aInv.aDir);
+                aInv.saveStatistics();
                 aInv.getCatalog();
                 // getCatalog may replace a_table2 with a new object, so the grid must be rebound.
                 showDataTable2();
@@ -229,7 +230,15 @@ namespace FilesInventory
 
         private void showDetailedLogToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            showCatalog(aInv.aDir);
+            aInv.getCatalog();
+            showDataTable2();
+        }
+
+        private void clearDatabasePathTableToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            aInv.deleteLog();
+            aInv.a_table2.Clear();
+            showDataTable2();
         }
 
         /// <summary>
@@ -264,10 +273,11 @@ namespace FilesInventory
 
             var sender_grid = (DataGridView)sender;
 
-            // The header row has index -1, and the empty new row has a null cell.
+            // The header row has index -1, and the empty new row has no key: null, or DBNull once
+            // a click has begun a new row on this runtime.
             if (e.RowIndex < 0) return;
 
-            if (sender_grid.Rows[e.RowIndex].Cells[0].Value == null) return;
+            if (string.IsNullOrEmpty(Convert.ToString(sender_grid.Rows[e.RowIndex].Cells[0].Value))) return;
 
             aInv.a_table1.Rows.Clear();
             aInv.aDir = txtbxDir.Text;
@@ -290,14 +300,14 @@ namespace FilesInventory
             string selCatalogSql = selCatalog.Replace("'", "''");
             string acatalogSql = acatalog.Replace("'", "''");
 
-            // Builds the table name from the text box path. Double quotes are doubled so the name
-            // stays one identifier.
-            string sSqlStmt = "select t1.dirpath, t1.sumfile from \"t_" + aInv.aDir.Replace("\\", "_").Replace(":", "_").Replace("\"", "\"\"") + "\" t1 where t1.ckey <= '" + selCatalogSql + "' and t1.ckey > '" + acatalogSql + "' order by t1.dirpath;";
+            // Reads the table that initcatalog named. Double quotes are doubled so the name stays
+            // one identifier.
+            string sSqlStmt = "select t1.dirpath, t1.sumfile from \"" + aInv.atblname.Replace("\"", "\"\"") + "\" t1 where t1.ckey <= '" + selCatalogSql + "' and t1.ckey > '" + acatalogSql + "' order by t1.dirpath;";
 
             aInv.aDT.Clear();
             aInv.sqlQueryToTable(sSqlStmt);
 
-            int dircount = aInv.aDT.Rows.Count - 1;
+            int dircount = aInv.aDT.Rows.Count;
             for (int i = 0; i < dircount; i++)
             {
                 string path = aInv.aDT.Rows[i][0].ToString();
@@ -309,6 +319,7 @@ namespace FilesInventory
                 }
 
             }
+            showDataTable1();
 
             string SqlStmt = "select t1.dirpath, t1.sumdir, t1.sumfile from statistic_page t1 where t1.ckey <= '" + selCatalogSql + "' and t1.ckey > '" + acatalogSql + "' and sumfile > 0 order by t1.ckey;";
 

@@ -231,9 +231,11 @@ namespace FilesInventory
 
             a_ckeys.Clear();
             int num_rows = aDT.Rows.Count;
+            for (int i = 0; i < num_rows; i++)
+                a_ckeys.Add(aDT.Rows[i][0].ToString());
 
             if (aDT.Rows.Count > 0)
-                a_table2 = aDT;
+                a_table2 = aDT.Copy();
         }
 
         /// <summary>

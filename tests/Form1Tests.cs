@@ -36,13 +36,14 @@ namespace FilesInventory.Tests
             Directory.Delete(aWorkDir, true);
         }
 
-        private object dbScalar(string sql)
+        private object dbScalar(string sql, string dir = "")
         {
             using (SqliteConnection con = new SqliteConnection("Data Source=" + Path.Combine(aWorkDir, "inventory.db")))
             {
                 con.Open();
                 SqliteCommand cmd = con.CreateCommand();
                 cmd.CommandText = sql;
+                cmd.Parameters.AddWithValue("@dir", dir);
                 return cmd.ExecuteScalar();
             }
         }
@@ -82,6 +83,24 @@ namespace FilesInventory.Tests
                     rows.Add((row.Cells[0].Value + " " + row.Cells[1].Value + " " + row.Cells[2].Value).Replace(aWorkDir + "/", ""));
             rows.Sort(StringComparer.Ordinal);
             return string.Join(";", rows);
+        }
+
+        /// <summary>
+        /// The rows of Catalog List as "dirs files", in the grid's order.
+        /// </summary>
+        private static string catalog(Form1 form)
+        {
+            List<string> rows = new List<string>();
+            foreach (DataGridViewRow row in find<DataGridView>(form, "dataGridViewCat").Rows)
+                if (!row.IsNewRow)
+                    rows.Add(row.Cells[1].Value + " " + row.Cells[2].Value);
+            return string.Join(";", rows);
+        }
+
+        private static void clickCatalog(Form1 form, int row)
+        {
+            DataGridView grid = find<DataGridView>(form, "dataGridViewCat");
+            typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, row) });
         }
 
         private const string aTreeRows = "inv 2 6;inv\\a 1 3;inv\\a\\b 2 2;inv\\c 1 1";
@@ -181,6 +200,81 @@ namespace FilesInventory.Tests
             // Takes the quit message that Exit posts, so later tests' dialogs still open.
             Application.DoEvents();
             Assert.Empty(Directory.GetFiles(aWorkDir, "_20*.sql"));
+        }
+
+        [Fact]
+        public void EachScanIsKeptAsSnapshotAcrossRestart()
+        {
+            string root = makeTree();
+            scanTyped(root).Dispose();
+            using (Form1 form = scanTyped(root))
+            {
+                Assert.Equal("4 6;4 6", catalog(form));
+                Assert.Equal(2L, dbScalar("select count(*) from statistic_page where dirpath = @dir and sumdir = 4 and sumfile = 6;", root));
+                Assert.Equal(8L, dbScalar("select count(*) from \"" + root + "\";"));
+            }
+        }
+
+        [Fact]
+        public void CatalogClickShowsSnapshotRowOfEnteredFolderAndNewRowDoesNothing()
+        {
+            string leaf = Path.Combine(makeTree(), "c");
+            scanTyped(leaf).Dispose();
+            // Keys are the time to the second.
+            System.Threading.Thread.Sleep(1100);
+            using (Form1 form = scanTyped(leaf))
+            {
+                clickCatalog(form, 0);
+                Assert.Equal("inv/c 1 ", records(form));
+
+                // A click on the new row begins a new row under Mono before CellClick comes.
+                menuItem(form, "clearStringToolStripMenuItem").PerformClick();
+                DataGridView grid = find<DataGridView>(form, "dataGridViewCat");
+                ((CurrencyManager)grid.BindingContext[grid.DataSource]).AddNew();
+                clickCatalog(form, 2);
+                Assert.Equal("", records(form));
+            }
+        }
+
+        [Fact]
+        public void NextAndPrevious20ReloadCatalog()
+        {
+            string root = makeTree();
+            using (Form1 form = scanTyped(root))
+            {
+                dbScalar("insert into statistic_page (ckey, dirpath, sumdir, sumfile) values ('_2000 01/01 00:00:00', @dir, 1, 1);", root);
+                menuItem(form, "next20CatalogColumnToolStripMenuItem").PerformClick();
+                Assert.Equal("4 6;1 1", catalog(form));
+
+                dbScalar("insert into statistic_page (ckey, dirpath, sumdir, sumfile) values ('_2000 01/01 00:00:01', @dir, 2, 2);", root);
+                menuItem(form, "previous20CatalogColumnToolStripMenuItem").PerformClick();
+                Assert.Equal("4 6;2 2;1 1", catalog(form));
+            }
+        }
+
+        [Fact]
+        public void ShowDetailedLogReloadsCatalog()
+        {
+            string root = makeTree();
+            using (Form1 form = scanTyped(root))
+            {
+                dbScalar("insert into statistic_page (ckey, dirpath, sumdir, sumfile) values ('_2000 01/01 00:00:00', @dir, 1, 1);", root);
+                menuItem(form, "showDetailedLogToolStripMenuItem").PerformClick();
+                Assert.Equal("4 6;1 1", catalog(form));
+            }
+        }
+
+        [Fact]
+        public void ClearDatabasePathTableDropsFolderSnapshots()
+        {
+            string root = makeTree();
+            using (Form1 form = scanTyped(root))
+            {
+                menuItem(form, "clearDatabasePathTableToolStripMenuItem").PerformClick();
+                Assert.Equal("", catalog(form));
+                Assert.Equal(0L, dbScalar("select count(*) from statistic_page where dirpath = @dir;", root));
+                Assert.Equal(0L, dbScalar("select count(*) from \"" + root + "\";"));
+            }
         }
 
         [Fact]
