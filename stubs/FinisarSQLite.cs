@@ -41,13 +41,11 @@ namespace Finisar.SQLite
 
         public string CommandText
         {
-            get { return aCmd.CommandText; }
             set { aCmd.CommandText = value; }
         }
 
         public CommandType CommandType
         {
-            get { return aCmd.CommandType; }
             set { aCmd.CommandType = value; }
         }
 
