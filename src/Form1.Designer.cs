@@ -125,6 +125,7 @@ namespace FilesInventory
             // 
             // dataGridViewDir
             // 
+            this.dataGridViewDir.AllowUserToAddRows = false;
             this.dataGridViewDir.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridViewDir.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridViewDir.Location = new System.Drawing.Point(3, 16);
@@ -180,6 +181,7 @@ namespace FilesInventory
             // 
             // dataGridViewCat
             // 
+            this.dataGridViewCat.AllowUserToAddRows = false;
             this.dataGridViewCat.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridViewCat.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridViewCat.Location = new System.Drawing.Point(3, 16);

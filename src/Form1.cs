@@ -237,7 +237,9 @@ namespace FilesInventory
         private void clearDatabasePathTableToolStripMenuItem_Click(object sender, EventArgs e)
         {
             aInv.deleteLog();
-            aInv.a_table2.Clear();
+            // A new empty table with the same columns: clearing the bound table while one of its
+            // cells is current breaks the grid at its next rebinding on Mono.
+            aInv.a_table2 = aInv.a_table2.Clone();
             showDataTable2();
         }
 

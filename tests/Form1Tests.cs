@@ -79,8 +79,7 @@ namespace FilesInventory.Tests
         {
             List<string> rows = new List<string>();
             foreach (DataGridViewRow row in find<DataGridView>(form, "dataGridViewDir").Rows)
-                if (!row.IsNewRow)
-                    rows.Add((row.Cells[0].Value + " " + row.Cells[1].Value + " " + row.Cells[2].Value).Replace(aWorkDir + "/", ""));
+                rows.Add((row.Cells[0].Value + " " + row.Cells[1].Value + " " + row.Cells[2].Value).Replace(aWorkDir + "/", ""));
             rows.Sort(StringComparer.Ordinal);
             return string.Join(";", rows);
         }
@@ -92,8 +91,7 @@ namespace FilesInventory.Tests
         {
             List<string> rows = new List<string>();
             foreach (DataGridViewRow row in find<DataGridView>(form, "dataGridViewCat").Rows)
-                if (!row.IsNewRow)
-                    rows.Add(row.Cells[1].Value + " " + row.Cells[2].Value);
+                rows.Add(row.Cells[1].Value + " " + row.Cells[2].Value);
             return string.Join(";", rows);
         }
 
@@ -216,7 +214,7 @@ namespace FilesInventory.Tests
         }
 
         [Fact]
-        public void CatalogClickShowsSnapshotRowOfEnteredFolderAndNewRowDoesNothing()
+        public void CatalogClickShowsSnapshotRowOfEnteredFolder()
         {
             string leaf = Path.Combine(makeTree(), "c");
             scanTyped(leaf).Dispose();
@@ -226,13 +224,6 @@ namespace FilesInventory.Tests
             {
                 clickCatalog(form, 0);
                 Assert.Equal("inv/c 1 ", records(form));
-
-                // A click on the new row begins a new row under Mono before CellClick comes.
-                menuItem(form, "clearStringToolStripMenuItem").PerformClick();
-                DataGridView grid = find<DataGridView>(form, "dataGridViewCat");
-                ((CurrencyManager)grid.BindingContext[grid.DataSource]).AddNew();
-                clickCatalog(form, 2);
-                Assert.Equal("", records(form));
             }
         }
 
@@ -270,10 +261,17 @@ namespace FilesInventory.Tests
             string root = makeTree();
             using (Form1 form = scanTyped(root))
             {
+                // A click on the current snapshot begins an edit of its cell, as the window does.
+                DataGridView grid = find<DataGridView>(form, "dataGridViewCat");
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                grid.BeginEdit(true);
                 menuItem(form, "clearDatabasePathTableToolStripMenuItem").PerformClick();
                 Assert.Equal("", catalog(form));
                 Assert.Equal(0L, dbScalar("select count(*) from statistic_page where dirpath = @dir;", root));
                 Assert.Equal(0L, dbScalar("select count(*) from \"" + root + "\";"));
+
+                find<TextBox>(form, "txtbxDir").Text = Path.Combine(root, "a") + "\t";
+                Assert.Equal("2 3", catalog(form));
             }
         }
 
