@@ -275,11 +275,10 @@ namespace FilesInventory
 
             var sender_grid = (DataGridView)sender;
 
-            // The header row has index -1, and the empty new row has no key: null, or DBNull once
-            // a click has begun a new row on this runtime.
+            // The header row has index -1, and the empty new row has a null cell.
             if (e.RowIndex < 0) return;
 
-            if (string.IsNullOrEmpty(Convert.ToString(sender_grid.Rows[e.RowIndex].Cells[0].Value))) return;
+            if (sender_grid.Rows[e.RowIndex].Cells[0].Value == null) return;
 
             aInv.a_table1.Rows.Clear();
             aInv.aDir = txtbxDir.Text;
