@@ -279,6 +279,8 @@ namespace FilesInventory
             if (e.RowIndex < 0) return;
 
             if (sender_grid.Rows[e.RowIndex].Cells[0].Value == null) return;
+            // initcatalog needs a folder, and an empty box names none.
+            if (txtbxDir.Text.Length == 0) return;
 
             aInv.a_table1.Rows.Clear();
             aInv.aDir = txtbxDir.Text;
@@ -336,7 +338,7 @@ namespace FilesInventory
             // Totals are written back only when both sums are at least 1.
             if ((sumfile < 1) || (sumdir < 1)) return;
 
-            dircount = aInv.a_table2.Rows.Count - 1;
+            dircount = aInv.a_table2.Rows.Count;
             for (int i = 0; i < dircount; i++)
             {
                 if (aInv.a_table2.Rows[i][0].ToString() == acatalog)

@@ -51,6 +51,7 @@ namespace FilesInventory
         /// When true, scripts run on a background thread instead of blocking the caller.
         /// </summary>
         public bool aThread = false;
+        Thread abatchthread = null;
         const int anull = 0;
 
         public Inventory()
@@ -343,14 +344,17 @@ namespace FilesInventory
                 // them back and splits them on a comma.
                 if (aThread)
                 {
+                    // The previous script finishes before batch.cmd is written again, so each
+                    // thread reads its own arguments and the scripts run in the order written.
+                    if (abatchthread != null) abatchthread.Join();
                     using (StreamWriter outputFile = new StreamWriter("batch.cmd"))
                     {
                         outputFile.WriteLine("batchjob.bat, " + args);
                         outputFile.Close();
                     }
 
-                    Thread thread = new Thread(new ThreadStart(runBatchJobWithThread));
-                    thread.Start();
+                    abatchthread = new Thread(new ThreadStart(runBatchJobWithThread));
+                    abatchthread.Start();
                 }
                 else
                 {
@@ -518,8 +522,8 @@ namespace FilesInventory
                             if (Inventory.IsDirectoryReadable(dir))
                             {
                                 if (aDebug) Console.WriteLine("The number of files and directories in {0} = {1}", dir, dir.GetFileSystemInfos("*").Length);
-                                countlistdir(dir.FullName);
                             }
+                            countlistdir(dir.FullName);
                         }
                     }
                     else

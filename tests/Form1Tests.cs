@@ -224,6 +224,10 @@ namespace FilesInventory.Tests
             {
                 clickCatalog(form, 0);
                 Assert.Equal("inv/c 1 ", records(form));
+
+                menuItem(form, "clearStringToolStripMenuItem").PerformClick();
+                clickCatalog(form, 0);
+                Assert.Equal("", records(form));
             }
         }
 
