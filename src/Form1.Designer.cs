@@ -96,7 +96,7 @@ namespace FilesInventory
             this.viewStringToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S)));
             this.viewStringToolStripMenuItem.Size = new System.Drawing.Size(275, 22);
             this.viewStringToolStripMenuItem.Text = "&View directory list";
-            this.viewStringToolStripMenuItem.Click += new System.EventHandler(this.viewStringToolStripMenuItem_DropDownOpening);
+            this.viewStringToolStripMenuItem.Click += new System.EventHandler(this.viewStringToolStripMenuItem_Click);
             // 
             // clearStringToolStripMenuItem
             // 

@@ -97,7 +97,7 @@ namespace FilesInventory
             txtbxDir.Text = "";
         }
 
-        private void viewStringToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
+        private void viewStringToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (txtbxDir.Text.Length > 0)
             {
