@@ -58,7 +58,7 @@ namespace FilesInventory
         {
             dbInitSetup();
             table1_setColumn();
-            table2__setColumn();
+            table2_setColumn();
         }
 
 
@@ -69,7 +69,7 @@ namespace FilesInventory
             a_table1.Columns.Add("aggregate", typeof(int));
         }
 
-        private void table2__setColumn()
+        private void table2_setColumn()
         {
             a_table2.Columns.Add("catalog", typeof(string));
             a_table2.Columns.Add("dirs", typeof(int));
@@ -452,11 +452,11 @@ namespace FilesInventory
                     // AllDirectories walks the full subtree again at every level. If any folder
                     // below is unreadable, this throws and the catch skips this folder's row and
                     // all its subfolders.
-                    int atotalinsubdiles = Directory.GetFiles(startFolder, "*.*", SearchOption.AllDirectories).Length;
+                    int atotalinsubdirfiles = Directory.GetFiles(startFolder, "*.*", SearchOption.AllDirectories).Length;
                     a_total_file += atotalfile;
                     if (startFolder.Length > colWidth)
                         colWidth = startFolder.Length;
-                    a_table1.Rows.Add(startFolder, atotalfile, atotalinsubdiles);
+                    a_table1.Rows.Add(startFolder, atotalfile, atotalinsubdirfiles);
 
                 }
 
