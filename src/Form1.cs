@@ -13,8 +13,7 @@ namespace FilesInventory
         {
             InitializeComponent();
 
-            System.ComponentModel.IListSource tblDirTree = (System.ComponentModel.IListSource)aInv.a_table1;
-            bindingSource1 = new BindingSource(tblDirTree, null);
+            bindingSource1 = new BindingSource(aInv.a_table1, null);
             dataGridViewDir.DataSource = aInv.a_table1;
             dataGridViewCat.DataSource = aInv.a_table2;
         }
@@ -48,9 +47,8 @@ namespace FilesInventory
             {
                 if (string.IsNullOrEmpty(asearch))
                 {
-                    AutoCompleteStringCollection elist = (new AutoCompleteStringCollection());
                     txtbxDir.Text = "";
-                    txtbxDir.AutoCompleteCustomSource = elist;
+                    txtbxDir.AutoCompleteCustomSource = new AutoCompleteStringCollection();
 
                 }
                 else
@@ -114,8 +112,7 @@ namespace FilesInventory
         private void showDataTable1()
         {
 
-            System.ComponentModel.IListSource tblDirTree = (System.ComponentModel.IListSource)aInv.a_table1;
-            bindingSource1 = new BindingSource(tblDirTree, null);
+            bindingSource1 = new BindingSource(aInv.a_table1, null);
             // A new view each time, so the grid shows the table as it is now.
             dataGridViewDir.DataSource = new DataView(aInv.a_table1);
         }
@@ -168,8 +165,7 @@ namespace FilesInventory
 
         private void showDataTable2()
         {
-            System.ComponentModel.IListSource tblDirTree = (System.ComponentModel.IListSource)aInv.a_table2;
-            bindingSource1 = new BindingSource(tblDirTree, null);
+            bindingSource1 = new BindingSource(aInv.a_table2, null);
             dataGridViewCat.DataSource = aInv.a_table2;
         }
 
@@ -326,11 +322,9 @@ namespace FilesInventory
 
             string SqlStmt = "select t1.dirpath, t1.sumdir, t1.sumfile from statistic_page t1 where t1.ckey <= '" + selCatalogSql + "' and t1.ckey > '" + acatalogSql + "' and sumfile > 0 order by t1.ckey;";
 
-            DataTable aDT2 = new DataTable();
-            aDT2.Clear();
             aInv.sqlQueryToTable(SqlStmt);
             // Copied because the next sqlQueryToTable call replaces aInv.aDT.
-            aDT2 = aInv.aDT.Copy();
+            DataTable aDT2 = aInv.aDT.Copy();
 
             decimal sumdir = aDT2.AsEnumerable().Sum(x => x.Field<Int32>("sumdir"));
             decimal sumfile = aDT2.AsEnumerable().Sum(x => x.Field<Int32>("sumfile"));

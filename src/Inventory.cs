@@ -373,8 +373,7 @@ namespace FilesInventory
             asql_cmd.CommandText = "SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name = '" + sqlQuote(tableName) + "';";
             asql_cmd.CommandType = CommandType.Text;
 
-            int acount = 0;        
-            acount = Convert.ToInt32(asql_cmd.ExecuteScalar());
+            int acount = Convert.ToInt32(asql_cmd.ExecuteScalar());
 
             asql_con.Close();
 
