@@ -56,8 +56,7 @@ namespace FilesInventory
                     // Case-sensitive prefix match. When nothing matches, the previous suggestions
                     // are kept.
                     var entered_items = from fn in aInv.a_listDirEntered where fn.StartsWith(asearch) select fn;
-                    int allitemsfound = entered_items.Count();
-                    if (allitemsfound > 0)
+                    if (entered_items.Count() > 0)
                     {
                         foreach (var item in entered_items)
                             slist.Add(item);
@@ -312,9 +311,7 @@ namespace FilesInventory
                 string path = aInv.aDT.Rows[i][0].ToString();
                 if (aInv.a_listDirEntered.Contains(path))
                 {
-                    DataRowCollection rows = aInv.a_table1.Rows;
-                    object[] rowElms = { aInv.aDT.Rows[i][0], aInv.aDT.Rows[i][1] };
-                    rows.Add(rowElms);
+                    aInv.a_table1.Rows.Add(aInv.aDT.Rows[i][0], aInv.aDT.Rows[i][1]);
                 }
 
             }
