@@ -513,7 +513,7 @@ namespace FilesInventory
 
                         a_table1.Rows.Add(myDir.FullName, numfileinfo, a_total_file);
 
-                        FileSystemInfo[] dirs = myDir.GetDirectories("*");
+                        DirectoryInfo[] dirs = myDir.GetDirectories("*");
 
                         if (aDebug) Console.WriteLine("Number of directories: {0}", dirs.Length);
                         foreach (DirectoryInfo dir in dirs)
