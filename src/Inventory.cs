@@ -504,8 +504,7 @@ namespace FilesInventory
                     {
                         // Obtain directory list of specified directory
 
-                        FileSystemInfo[] fileinfo = myDir.GetFiles("*");
-                        int numfileinfo = fileinfo.Count();
+                        int numfileinfo = myDir.GetFiles("*").Count();
                         a_total_file += numfileinfo;
 
                         if (sFolder.Length > colWidth)
